@@ -1,0 +1,9 @@
+/// <summary>
+/// ゲームの状態
+/// </summary>
+public enum GameState
+{
+	Title,
+	Playing,
+	Pause
+}
