@@ -51,7 +51,7 @@ public class PcSetting : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	
+		SetupScreenSize();
 	}
 	
 	// Update is called once per frame

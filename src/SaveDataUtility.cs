@@ -74,7 +74,7 @@ public class SaveDataUtility
 			};
 		AlertViewController.Show (
 			SingletonMonoBehaviour<WaterGameSystemData>.Instance.gameTextData.GetText ("CAUTION"),
-			SingletonMonoBehaviour<WaterGameSystemData>.Instance.gameTextData.GetText ("BROKEN_DATA "),
+			SingletonMonoBehaviour<WaterGameSystemData>.Instance.gameTextData.GetText ("BROKEN_DATA"),
 			options);
 	}
 
@@ -509,7 +509,9 @@ public class SaveDataUtility
 				{
 					using (CryptoStream cs = new CryptoStream(ms, decryptor, CryptoStreamMode.Read))
 					{
-						cs.Read(dst, 0, dst.Length);
+						// One Read may stop before the last block, so read until the stream is done.
+						int total = 0, read;
+						while ((read = cs.Read(dst, total, dst.Length - total)) > 0) { total += read; }
 					}
 				}
 			}

@@ -42,10 +42,12 @@ public class WaterGameData
 	// Add currency total
 	public void AddCurrencyTotal (CurrencyType type, ulong value) {
 		CurrencyParameter param = GetCurrency(type);
-		// Caps the total at 19 nines; below the cap the value is not added, and the unsigned sum
-		// can wrap before the check.
+		// Caps the total at 19 nines, else adds the value; the unsigned sum can wrap before the
+		// check.
 		if (param.total + value > 9999999999999999999) {
 			param.total = 9999999999999999999;
+		} else {
+			param.total += value;
 		}
 	}
 	
@@ -55,6 +57,8 @@ public class WaterGameData
 		// Same cap rule as the total, applied to best.
 		if (param.best + value > 9999999999999999999) {
 			param.best = 9999999999999999999;
+		} else {
+			param.best += value;
 		}
 	}
 	
@@ -283,7 +287,7 @@ public class WaterGameSystemData : SingletonMonoBehaviour<WaterGameSystemData>
 	public void RequestLoad (System.Action<bool> callback) {
 		if (!saveDataManager.IsLoading()) {
 			loadCoroutine = StartCoroutine(saveDataManager.Load(saveDataFileName,
-			                                                    (WaterGameData _data) => OnCompleteLoad(_data)));
+			                                                    (WaterGameData _data) => { OnCompleteLoad(_data); callback(_data != null); }));
 		}
 	}
 

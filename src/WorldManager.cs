@@ -22,9 +22,9 @@ public class WorldManager : SingletonMonoBehaviour<WorldManager> {
 		frameCount++;
 		elapsed += Time.unscaledDeltaTime;
 		if (elapsed >= 1.0f) {
-			fps = frameCount;
+			fps = (int)(frameCount / elapsed + 0.5f);
 			frameCount = 0;
-			elapsed -= 1.0f;
+			elapsed = 0;
 		}
 	}
 

@@ -112,6 +112,7 @@ public class adsManager : MonoBehaviour {
 	/// ゲームスタートによるバナー配信開始関数
 	/// </summary>
 	void Start() {
+		RequestBanner();
 	}
 
 	/// <summary>
