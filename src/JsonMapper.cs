@@ -20,9 +20,10 @@ public class JsonMapper
 		LitJson.JsonMapper.RegisterExporter<decimal>((decimal obj, JsonWriter writer) => writer.Write(Convert.ToString(obj)));
 
 		// Each importer maps a JSON-side type to a field type: double fills float, int fills long,
-		// and string fills decimal.
+		// long fills ulong (currency totals past the int range), and string fills decimal.
 		LitJson.JsonMapper.RegisterImporter<double, float>(input => Convert.ToSingle(input));
 		LitJson.JsonMapper.RegisterImporter<int, long>(input => Convert.ToInt64(input));
+		LitJson.JsonMapper.RegisterImporter<long, ulong>(input => Convert.ToUInt64(input));
 		LitJson.JsonMapper.RegisterImporter<string, decimal>(input => Convert.ToDecimal(input));
 	}
 
