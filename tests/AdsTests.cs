@@ -72,25 +72,6 @@ public class AdsTests : GameTest
 	}
 
 	[Fact]
-	public void Interstitial_AndQuit_WaitsForUnityAdsThenQuitsHalfASecondLater()
-	{
-		StartGame();
-		adsManager ads = Find<adsManager>();
-		Advertisement.ready = false;
-		ads.StartCoroutine(ads.RequestUnityInterstitialAndQuit());
-		EngineHost.Frames(60);
-		Assert.False(ads.IsEnableBanner());
-		Assert.Equal(0, Advertisement.shownCount);
-
-		Advertisement.ready = true;
-		for (int i = 0; i < 40 && Advertisement.shownCount == 0; i++) EngineHost.Step();
-		Assert.Equal(1, Advertisement.shownCount);
-		Assert.False(EngineHost.quitRequested);
-		EngineHost.Frames(31);
-		Assert.True(EngineHost.quitRequested);
-	}
-
-	[Fact]
 	public void ShowUnityAds_ShowsOnceWhenReady()
 	{
 		Advertisement.ready = false;

@@ -29,10 +29,17 @@ public class SceneTests : GameTest
 	}
 
 	[Fact]
-	public void Buttons_QuitShowsTheInterstitialThenQuits()
+	public void Buttons_QuitWaitsForTheInterstitialThenQuitsHalfASecondLater()
 	{
 		StartGame();
+		Advertisement.ready = false;
 		Find<quitButton>().OnClickQuit();
+		EngineHost.Frames(60);
+		Assert.False(Find<adsManager>().IsEnableBanner());
+		Assert.Equal(0, Advertisement.shownCount);
+
+		Advertisement.ready = true;
+		for (int i = 0; i < 40 && Advertisement.shownCount == 0; i++) EngineHost.Step();
 		Assert.Equal(1, Advertisement.shownCount);
 		Assert.False(EngineHost.quitRequested);
 		EngineHost.Frames(31);
