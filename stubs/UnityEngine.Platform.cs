@@ -94,7 +94,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { OSXPlayer, WindowsPlayer, LinuxPlayer, Android, IPhonePlayer }
+	public enum RuntimePlatform { OSXPlayer, WindowsPlayer, LinuxPlayer }
 
 	public enum SystemLanguage
 	{
@@ -161,7 +161,7 @@ namespace UnityEngine
 	{
 		/// <summary>Host side: when set, sign-in is refused.</summary>
 		public bool refuseSignIn;
-		public bool authenticated { get; set; }
+		public bool authenticated { get; internal set; }
 
 		public void Authenticate(Action<bool> callback)
 		{

@@ -35,16 +35,20 @@ public class WaterGameTests : GameTest
 	}
 
 	[Fact]
-	public void StartUp_SavedFileIsLoadedOverDefaults()
+	public void StartUp_SavedFileIsLoadedOverDefaults_TargetReadAgainOnAppPause()
 	{
 		WaterGameData saved = new WaterGameData { soundMode = 1 };
 		saved.AddGamePoint("Book", 3, 1);
 		new SaveDataUtility().Save(saved, "savedata.bin");
 
-		WaterGameData data = StartGame().saveData;
-		Assert.Equal(1, data.soundMode);
-		Assert.Equal(3, data.GetGamePoint("Book"));
-		Assert.Equal(3, data.currencyList.Count);
+		WaterGameSystemData game = StartGame();
+		Assert.Equal(1, game.saveData.soundMode);
+		Assert.Equal(3, game.saveData.GetGamePoint("Book"));
+		Assert.Equal(3, game.saveData.currencyList.Count);
+
+		CultureInfo.CurrentUICulture = new CultureInfo("ja-JP");
+		EngineHost.SendApplicationPause(true);
+		Assert.Equal(WaterGameSystemData.Target.Japan, game.defaultTarget);
 	}
 
 	[Fact]
