@@ -1,5 +1,5 @@
 // Stand-in for the Google Play Games plug-in: no Google service is reached. Sign-in goes through
-// the engine stand-in's Social.localUser once this platform is activated.
+// the engine stand-in's Social.localUser.
 using UnityEngine;
 
 namespace GooglePlayGames.BasicApi
@@ -17,10 +17,9 @@ namespace GooglePlayGames
 {
 	public static class PlayGamesPlatform
 	{
-		public static BasicApi.PlayGamesClientConfiguration configuration;
 		public static bool activated;
 
-		public static void InitializeInstance(BasicApi.PlayGamesClientConfiguration config) { configuration = config; }
+		public static void InitializeInstance(BasicApi.PlayGamesClientConfiguration config) { }
 
 		public static void Activate()
 		{

@@ -67,7 +67,6 @@ namespace UnityEngine
 	/// <summary>An orthographic camera: world units map to screen pixels through Screen's size.</summary>
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 
 		public static Camera main {
