@@ -121,29 +121,37 @@ public class SaveDataUtility
 
 		// try-finallyのしくみで2回処理をかくFileStreamを安全に記述できるけどコンパイルがエラーを吐くので
 		// 2回処理をかく
-		using (FileStream fs = new FileStream(saveDataPath, FileMode.Create, FileAccess.Write))
+		// A write that throws leaves success false, so the callback hears of it and the flag clears.
+		try
 		{
-			// File layout: int32 IV length, IV, int32 payload length, payload, with ints written
-			// little-endian. A 20-byte JSON pads to 32 ciphertext bytes and 44 Base64 chars, so
-			// the file is 4+16+4+44 = 68 bytes.
-			using (BinaryWriter bw = new BinaryWriter(fs))
+			using (FileStream fs = new FileStream(saveDataPath, FileMode.Create, FileAccess.Write))
 			{
-				// 保存処理を実際に書いていく
-				// (アルゴリズム:バイト数分のint(4byte)を最初に書いて、残りにデータ保存
-				// (読み込む時も同じシークを回避して直線的に落とす為に同じ手順)
+				// File layout: int32 IV length, IV, int32 payload length, payload, with ints written
+				// little-endian. A 20-byte JSON pads to 32 ciphertext bytes and 44 Base64 chars, so
+				// the file is 4+16+4+44 = 68 bytes.
+				using (BinaryWriter bw = new BinaryWriter(fs))
+				{
+					// 保存処理を実際に書いていく
+					// (アルゴリズム:バイト数分のint(4byte)を最初に書いて、残りにデータ保存
+					// (読み込む時も同じシークを回避して直線的に落とす為に同じ手順)
 
-				// 初期化ベクトル
-				bw.Write(ivBytes.Length);
-				bw.Write(ivBytes);
+					// 初期化ベクトル
+					bw.Write(ivBytes.Length);
+					bw.Write(ivBytes);
 
-				// Base64文字列
-				bw.Write(base64Bytes.Length);
-				bw.Write(base64Bytes);
+					// Base64文字列
+					bw.Write(base64Bytes.Length);
+					bw.Write(base64Bytes);
+				}
+
+				// Set only after the writer is disposed and flushed. FileMode.Create has already
+				// truncated any earlier file.
+				success = true;
 			}
-
-			// Set only after the writer is disposed and flushed. FileMode.Create has already
-			// truncated any earlier file.
-			success = true;
+		}
+		catch (Exception e)
+		{
+			Debug.Log (e);
 		}
 
 		// 1フレーム後に次の行へ
@@ -189,27 +197,33 @@ public class SaveDataUtility
 
 		// try-finallyのしくみで2回処理をかくFileStreamを安全に記述できるけどコンパイルがエラーを吐くので
 		// 2回処理をかく
-		using (FileStream fs = new FileStream(saveDataPath, FileMode.Create, FileAccess.Write))
+		// A write that throws still clears the flags, so later saves are not refused.
+		try
 		{
-			// Same layout as the coroutine Save, so either Load can read files from either save.
-			using (BinaryWriter bw = new BinaryWriter(fs))
+			using (FileStream fs = new FileStream(saveDataPath, FileMode.Create, FileAccess.Write))
 			{
-				// 保存処理を実際に書いていく
-				// (アルゴリズム:バイト数分のint(4byte)を最初に書いて、残りにデータ保存
-				// (読み込む時も同じシークを回避して直線的に落とす為に同じ手順)
+				// Same layout as the coroutine Save, so either Load can read files from either save.
+				using (BinaryWriter bw = new BinaryWriter(fs))
+				{
+					// 保存処理を実際に書いていく
+					// (アルゴリズム:バイト数分のint(4byte)を最初に書いて、残りにデータ保存
+					// (読み込む時も同じシークを回避して直線的に落とす為に同じ手順)
 
-				// 初期化ベクトル
-				bw.Write(ivBytes.Length);
-				bw.Write(ivBytes);
+					// 初期化ベクトル
+					bw.Write(ivBytes.Length);
+					bw.Write(ivBytes);
 
-				// Base64文字列
-				bw.Write(base64Bytes.Length);
-				bw.Write(base64Bytes);
+					// Base64文字列
+					bw.Write(base64Bytes.Length);
+					bw.Write(base64Bytes);
+				}
 			}
 		}
-
-		savingImmFlag = false;
-		savingFlag = false;
+		finally
+		{
+			savingImmFlag = false;
+			savingFlag = false;
+		}
 	}
 
 	public bool IsLoading(){
@@ -292,14 +306,22 @@ public class SaveDataUtility
 
 					// 必要に応じて復号処理などを実装する
 					string json;
-					// On invalid Base64, json comes back empty and the broken-data alert has
-					// already been shown.
+					// On invalid Base64 or ciphertext, json comes back empty and the broken-data
+					// alert has already been shown.
 					DecryptAesBase64(base64, iv, out json);
 
 					// 1フレーム後に次の行へ
 					yield return null;
 
-					ret = JsonMapper.ToObject<_T>(json);
+					try
+					{
+						ret = JsonMapper.ToObject<_T>(json);
+					}
+					catch (JsonException e)
+					{
+						// Text that decrypts but is not the data's JSON is broken data too.
+						ShowCaution_BrokenData();
+					}
 
 					// 1フレーム後に次の行へ
 					yield return null;
@@ -314,8 +336,8 @@ public class SaveDataUtility
 	}
 
 	/// <summary>
-	/// Blocking version with the same format. Returns default(_T) when the file is missing or ends
-	/// early.
+	/// Blocking version with the same format. Returns default(_T) when the file is missing or
+	/// broken.
 	/// </summary>
 	public _T Load<_T>(string fileName)
 	{
@@ -361,8 +383,12 @@ public class SaveDataUtility
 					}
 					catch (EndOfStreamException e)
 					{
-						// Only a file that ends early is caught here. The alert is shown and
-						// default(_T) is returned.
+						// A file that ends early: the alert is shown and default(_T) is returned.
+						ShowCaution_BrokenData();
+					}
+					catch (JsonException e)
+					{
+						// Text that decrypts but is not the data's JSON: handled the same way.
 						ShowCaution_BrokenData();
 					}
 				}
@@ -413,8 +439,8 @@ public class SaveDataUtility
 	/// <param name="json"></param>
 	public static void DecryptAesBase64(string base64, string iv, out string json)
 	{
-		// Null input gives empty json silently. Malformed Base64 gives empty json plus the
-		// broken-data alert.
+		// Null input gives empty json silently. Malformed Base64, or ciphertext that does not
+		// decrypt, gives empty json plus the broken-data alert.
 		try
 		{
 			byte[] src = Convert.FromBase64String(base64);
@@ -434,6 +460,12 @@ public class SaveDataUtility
 			json = string.Empty;
 		}
 		catch (FormatException e)
+		{
+			Debug.Log (e);
+			json = string.Empty;
+			ShowCaution_BrokenData();
+		}
+		catch (CryptographicException e)
 		{
 			Debug.Log (e);
 			json = string.Empty;

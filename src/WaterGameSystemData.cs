@@ -42,9 +42,8 @@ public class WaterGameData
 	// Add currency total
 	public void AddCurrencyTotal (CurrencyType type, ulong value) {
 		CurrencyParameter param = GetCurrency(type);
-		// Caps the total at 19 nines, else adds the value; the unsigned sum can wrap before the
-		// check.
-		if (param.total + value > 9999999999999999999) {
+		// Caps the total at 19 nines, else adds the value; a sum that wraps past ulong also caps.
+		if (param.total + value > 9999999999999999999 || param.total + value < value) {
 			param.total = 9999999999999999999;
 		} else {
 			param.total += value;
@@ -55,7 +54,7 @@ public class WaterGameData
 	public void AddCurrencyBest (CurrencyType type, ulong value) {
 		CurrencyParameter param = GetCurrency(type);
 		// Same cap rule as the total, applied to best.
-		if (param.best + value > 9999999999999999999) {
+		if (param.best + value > 9999999999999999999 || param.best + value < value) {
 			param.best = 9999999999999999999;
 		} else {
 			param.best += value;
@@ -263,6 +262,8 @@ public class WaterGameSystemData : SingletonMonoBehaviour<WaterGameSystemData>
 	/// </summary>
 	protected override void Awake () {
 		base.Awake();
+		// A second instance has been destroyed by the base Awake and must not reinitialise.
+		if (this != Instance) { return; }
 		DontDestroyOnLoad(gameObject);
 		CheckTargetArea();
 
@@ -288,11 +289,17 @@ public class WaterGameSystemData : SingletonMonoBehaviour<WaterGameSystemData>
 		if (!saveDataManager.IsLoading()) {
 			loadCoroutine = StartCoroutine(saveDataManager.Load(saveDataFileName,
 			                                                    (WaterGameData _data) => { OnCompleteLoad(_data); callback(_data != null); }));
+		} else {
+			// This request is not run while another load is running.
+			callback(false);
 		}
 	}
 
 	public void OnCompleteLoad (WaterGameData data) {
-		saveData = data;
+		// A missing or broken file keeps the data in use, as in Awake.
+		if (data != null) {
+			saveData = data;
+		}
 	}
 
 	// セーブデータ保存

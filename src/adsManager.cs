@@ -184,10 +184,10 @@ public class adsManager : MonoBehaviour {
 		//デバイスから算出したバナーの最小サイズと
 		//任意のサイズを比較して大きい方が適応される
 		//任意のサイズが小さいとバナーが表示されない可能性がある
-		if(bannerBaseSizeHeight < hPixcel) 
+		if(bannerBaseSizeHeight > hPixcel) 
 		{
-			// Taken when the computed height exceeds bannerBaseSizeHeight, in which case the fixed
-			// base size is sent.
+			// Taken when the computed height is below bannerBaseSizeHeight, in which case the fixed
+			// base size is sent. In the example 45 is below 50, so 320 x 50 is sent.
 			obj.GetComponent<AdstirPlugin>().ShowAd(
 				bannerMediaID,
 				frameNum,
@@ -197,8 +197,7 @@ public class adsManager : MonoBehaviour {
 		}
 		else
 		{
-			// Otherwise the computed size is sent. In the example 45 is not above 50, so 288 x 45
-			// is sent.
+			// Otherwise the computed size is sent.
 			obj.GetComponent<AdstirPlugin>().ShowAd(		
 				bannerMediaID,
 				frameNum,
@@ -270,13 +269,16 @@ public class adsManager : MonoBehaviour {
 	{
 		DisableBanner();
 
-		// Polls every half second with no time limit, and the banner stays hidden meanwhile.
-		while (!Advertisement.isInitialized || !Advertisement.IsReady())
+		// Polls every half second for up to 5 s, and the banner stays hidden meanwhile.
+		float waited = 0.0f;
+		while ((!Advertisement.isInitialized || !Advertisement.IsReady()) && waited < 5.0f)
 		{
 			yield return new WaitForSeconds(0.5f);
+			waited += 0.5f;
 		}
 
-		Advertisement.Show();
+		// Shows the ad only if it became ready; quits either way.
+		RequestUnityInterstitial();
 		// Quits 0.5 s after Show, without waiting for the ad to finish.
 		yield return new WaitForSeconds(0.5f);
 		Application.Quit();

@@ -40,9 +40,9 @@ public class AdsTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(1080, 1920, 480, 288, 45)]
-	[InlineData(1080, 1920, 160, 320, 50)]
-	[InlineData(1920, 1080, 480, 191, 30)]
+	[InlineData(1080, 1920, 480, 320, 50)]
+	[InlineData(1080, 1920, 160, 864, 135)]
+	[InlineData(1920, 1080, 160, 575, 90)]
 	public void Banner_SizeFromScreenOrTheBaseSize(int width, int height, float dpi, int bannerWidth, int bannerHeight)
 	{
 		StartGame();

@@ -47,6 +47,17 @@ public class SceneTests : GameTest
 	}
 
 	[Fact]
+	public void Buttons_QuitWithoutTheInterstitialWhenAdsNeverGetReady()
+	{
+		StartGame();
+		Advertisement.ready = false;
+		Find<quitButton>().OnClickQuit();
+		EngineHost.Frames(60 * 6);
+		Assert.Equal(0, Advertisement.shownCount);
+		Assert.True(EngineHost.quitRequested);
+	}
+
+	[Fact]
 	public void Fps_CountsFramesOverEachSecond()
 	{
 		StartGame();

@@ -73,6 +73,13 @@ public class WaterGameTests : GameTest
 		game.saveDataManager.Delete("savedata.bin");
 		Assert.False(File.Exists(SavePath));
 		Assert.Null(game.saveDataManager.Load<WaterGameData>("savedata.bin"));
+
+		// A write that fails does not block the next save.
+		Directory.CreateDirectory(SavePath);
+		Assert.ThrowsAny<System.Exception>(() => game.SaveImmediate());
+		Directory.Delete(SavePath);
+		game.SaveImmediate();
+		Assert.True(File.Exists(SavePath));
 	}
 
 	[Fact]
@@ -88,8 +95,11 @@ public class WaterGameTests : GameTest
 		Assert.False(game.saveDataManager.IsSaving());
 
 		game.saveData = new WaterGameData();
+		bool? second = null;
 		game.RequestLoad(ok => loaded = ok);
+		game.RequestLoad(ok => second = ok);
 		Assert.True(game.saveDataManager.IsLoading());
+		Assert.False(second);
 		EngineHost.Frames(5);
 		Assert.True(loaded);
 		Assert.Equal(2, game.saveData.soundMode);
@@ -98,16 +108,30 @@ public class WaterGameTests : GameTest
 		game.RequestLoad(ok => loaded = ok);
 		EngineHost.Step();
 		Assert.False(loaded);
+		Assert.Equal(2, game.saveData.soundMode);
+
+		// A write that fails calls back false and lets the next save run.
+		Directory.CreateDirectory(SavePath);
+		game.RequestSave(ok => saved = ok);
+		EngineHost.Frames(3);
+		Assert.False(saved);
+		Assert.False(game.saveDataManager.IsSaving());
 	}
 
 	[Theory]
-	[InlineData("en-US", "Caution", "The save data was broken")]
-	[InlineData("ja-JP", "注意", "セーブデータが壊れていた")]
-	public void BrokenSave_ShowsCautionAndItsOkGivesPoints(string culture, string title, string message)
+	[InlineData("en-US", "Caution", "The save data was broken", 0)]
+	[InlineData("ja-JP", "注意", "セーブデータが壊れていた", 1)]
+	[InlineData("en-US", "Caution", "The save data was broken", 2)]
+	public void BrokenSave_ShowsCautionAndItsOkGivesPoints(string culture, string title, string message, int damage)
 	{
 		CultureInfo.CurrentUICulture = new CultureInfo(culture);
 		new SaveDataUtility().Save(new WaterGameData(), "savedata.bin");
-		File.WriteAllBytes(SavePath, File.ReadAllBytes(SavePath).Take(10).ToArray());
+		byte[] file = File.ReadAllBytes(SavePath);
+		// Cut short, a payload of less than one cipher block, or an IV that turns '{' into 'z'.
+		if (damage == 0) file = file.Take(10).ToArray();
+		if (damage == 1) file = file.Take(20).Concat(System.BitConverter.GetBytes(4)).Concat(file.Skip(24).Take(4)).ToArray();
+		if (damage == 2) file[4] ^= 1;
+		File.WriteAllBytes(SavePath, file);
 
 		WaterGameSystemData game = StartGame();
 		AlertViewController alert = Find<AlertViewController>();
@@ -119,6 +143,14 @@ public class WaterGameTests : GameTest
 		alert.OnClickOK();
 		Assert.Equal(10000, game.saveData.GetGamePoint("Point"));
 		Assert.Null(Find<AlertViewController>());
+
+		// The coroutine load of the same file calls back false and keeps the data in use.
+		bool? loaded = null;
+		game.RequestLoad(ok => loaded = ok);
+		EngineHost.Frames(5);
+		Assert.False(loaded);
+		Assert.NotNull(Find<AlertViewController>());
+		Assert.Equal(10000, game.saveData.GetGamePoint("Point"));
 	}
 
 	static Vector2 Velocity(int ball)
@@ -208,6 +240,11 @@ public class WaterGameTests : GameTest
 		Assert.Equal(9UL, data.GetCurrency(CurrencyType.Dollar).best);
 		data.AddCurrencyTotal(CurrencyType.Yen, 9999999999999999990UL);
 		data.AddCurrencyBest(CurrencyType.Dollar, 9999999999999999991UL);
+		Assert.Equal(9999999999999999999UL, data.GetCurrency(CurrencyType.Yen).total);
+		Assert.Equal(9999999999999999999UL, data.GetCurrency(CurrencyType.Dollar).best);
+		// A sum past ulong's range caps too.
+		data.AddCurrencyTotal(CurrencyType.Yen, ulong.MaxValue);
+		data.AddCurrencyBest(CurrencyType.Dollar, ulong.MaxValue);
 		Assert.Equal(9999999999999999999UL, data.GetCurrency(CurrencyType.Yen).total);
 		Assert.Equal(9999999999999999999UL, data.GetCurrency(CurrencyType.Dollar).best);
 
