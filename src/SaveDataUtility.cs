@@ -459,13 +459,7 @@ public class SaveDataUtility
 			Debug.Log (e);
 			json = string.Empty;
 		}
-		catch (FormatException e)
-		{
-			Debug.Log (e);
-			json = string.Empty;
-			ShowCaution_BrokenData();
-		}
-		catch (CryptographicException e)
+		catch (Exception e) when (e is FormatException || e is CryptographicException)
 		{
 			Debug.Log (e);
 			json = string.Empty;
