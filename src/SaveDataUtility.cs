@@ -381,14 +381,10 @@ public class SaveDataUtility
 
 						ret = JsonMapper.ToObject<_T>(json);
 					}
-					catch (EndOfStreamException e)
+					catch (Exception e) when (e is EndOfStreamException || e is JsonException)
 					{
-						// A file that ends early: the alert is shown and default(_T) is returned.
-						ShowCaution_BrokenData();
-					}
-					catch (JsonException e)
-					{
-						// Text that decrypts but is not the data's JSON: handled the same way.
+						// A file that ends early, or text that decrypts but is not the data's JSON:
+						// the alert is shown and default(_T) is returned.
 						ShowCaution_BrokenData();
 					}
 				}
