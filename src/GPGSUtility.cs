@@ -14,11 +14,10 @@ public class GPGSUtility : MonoBehaviour {
 #region AndroidFunctions
     public static void Authenticate(GPGSUtilityOptions options = null)
     {
-		bool flag = Social.localUser.authenticated;
-		if (!flag)
+		if (!Social.localUser.authenticated)
 		{
-			GooglePlayGames.BasicApi.PlayGamesClientConfiguration playGamesClientConfiguration = new GooglePlayGames.BasicApi.PlayGamesClientConfiguration.Builder().Build();
-			PlayGamesPlatform.InitializeInstance(playGamesClientConfiguration);
+			PlayGamesClientConfiguration config = new PlayGamesClientConfiguration.Builder().Build();
+			PlayGamesPlatform.InitializeInstance(config);
 			PlayGamesPlatform.Activate();
 			Social.localUser.Authenticate((bool success) => {
 				if (success){
