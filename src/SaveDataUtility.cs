@@ -114,8 +114,8 @@ public class SaveDataUtility
 
 		// ファイル書き込み用のデータに変換
 		// (BinaryReaderで使う為に最大の桁数から取り出していく)
-		byte[] ivBytes = System.Text.Encoding.UTF8.GetBytes(iv);
-		byte[] base64Bytes = System.Text.Encoding.UTF8.GetBytes(base64);
+		byte[] ivBytes = Encoding.UTF8.GetBytes(iv);
+		byte[] base64Bytes = Encoding.UTF8.GetBytes(base64);
 
 		bool success = false;
 
@@ -192,8 +192,8 @@ public class SaveDataUtility
 
 		// ファイル書き込み用のデータに変換
 		// (BinaryReaderで使う為に最大の桁数から取り出していく)
-		byte[] ivBytes = System.Text.Encoding.UTF8.GetBytes(iv);
-		byte[] base64Bytes = System.Text.Encoding.UTF8.GetBytes(base64);
+		byte[] ivBytes = Encoding.UTF8.GetBytes(iv);
+		byte[] base64Bytes = Encoding.UTF8.GetBytes(base64);
 
 		// try-finallyのしくみで2回処理をかくFileStreamを安全に記述できるけどコンパイルがエラーを吐くので
 		// 2回処理をかく
@@ -301,8 +301,8 @@ public class SaveDataUtility
 					yield return null;
 
 					// 実際にメモリ上にあるデータを文字列に変換して…
-					string iv = System.Text.Encoding.UTF8.GetString(ivBytes);
-					string base64 = System.Text.Encoding.UTF8.GetString(base64Bytes);
+					string iv = Encoding.UTF8.GetString(ivBytes);
+					string base64 = Encoding.UTF8.GetString(base64Bytes);
 
 					// 必要に応じて復号処理などを実装する
 					string json;
@@ -372,8 +372,8 @@ public class SaveDataUtility
 						base64Bytes = br.ReadBytes(length);
 
 						// 実際にメモリ上にあるデータを文字列に変換して…
-						string iv = System.Text.Encoding.UTF8.GetString(ivBytes);
-						string base64 = System.Text.Encoding.UTF8.GetString(base64Bytes);
+						string iv = Encoding.UTF8.GetString(ivBytes);
+						string base64 = Encoding.UTF8.GetString(base64Bytes);
 
 						// 必要に応じて復号処理などを実装する
 						string json;
@@ -561,8 +561,7 @@ public class SaveDataUtility
 				// Four random bytes read as an unsigned int, reduced into the range 0 to
 				// PasswordCharsLength-1.
 				int index = (int)(BitConverter.ToUInt32(buffer, 0) % (uint)PasswordCharsLength);
-				char pc = PasswordChars[index];
-				password.Append(pc);
+				password.Append(PasswordChars[index]);
 			}
 		}
 
