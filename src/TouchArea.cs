@@ -58,12 +58,12 @@ public class TouchArea : MonoBehaviour {
 					eff.x = Mathf.Clamp(eff.x, boxCol.bounds.min.x, boxCol.bounds.max.x);
 					eff.y = Mathf.Clamp(eff.y, boxCol.bounds.min.y, boxCol.bounds.max.y);
 					eff.z = 0;
-					Vector3 ss = tapPos;
+					Vector3 shootPos = tapPos;
 					// The force origin keeps the tap's x but uses this object's y, so water always
 					// pushes from the area's own height.
-					ss.y = this.gameObject.transform.position.y;
-					ss.z = 0;
-					waterShooterObject.ShootWaterFlow(ss, eff);
+					shootPos.y = this.gameObject.transform.position.y;
+					shootPos.z = 0;
+					waterShooterObject.ShootWaterFlow(shootPos, eff);
 				}
 			}
 			if (t.phase == TouchPhase.Moved) {
@@ -83,10 +83,10 @@ public class TouchArea : MonoBehaviour {
 					eff.x = Mathf.Clamp(eff.x, boxCol.bounds.min.x, boxCol.bounds.max.x);
 					eff.y = Mathf.Clamp(eff.y, boxCol.bounds.min.y, boxCol.bounds.max.y);
 					eff.z = 0;
-					Vector3 ss = tapPos;
-					ss.y = this.gameObject.transform.position.y;
-					ss.z = 0;
-					waterShooterObject.ShootWaterFlow(ss, eff);
+					Vector3 shootPos = tapPos;
+					shootPos.y = this.gameObject.transform.position.y;
+					shootPos.z = 0;
+					waterShooterObject.ShootWaterFlow(shootPos, eff);
 				}
 			}
 		}
